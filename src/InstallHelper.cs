@@ -38,34 +38,34 @@ namespace ExampleFormForTestSetup
                 // C:\App\ExampleFormForTestSetup.exe.config.
                 xDoc.Load(sConfigFilePath);
                 // 取得configuration node
-                System.Xml.XmlNode AppSettingNode = null;
+                System.Xml.XmlNode ConfigurationNode = null;
                 // This walks only the document's top-level nodes (declaration, comments, root),
                 // and the last match wins because the loop never breaks.
                 foreach (System.Xml.XmlNode node in xDoc)
                 {
                     if (node.Name == "configuration")
                     {
-                        AppSettingNode = node;
+                        ConfigurationNode = node;
                     }
                 }
                 // 如果有找到configuration node
-                if (AppSettingNode != null)
+                if (ConfigurationNode != null)
                 {
                     // 取得configuration node 底下的appSettings node
-                    System.Xml.XmlNode AddNode = null;
-                    foreach (System.Xml.XmlNode node in AppSettingNode.ChildNodes)
+                    System.Xml.XmlNode AppSettingsNode = null;
+                    foreach (System.Xml.XmlNode node in ConfigurationNode.ChildNodes)
                     {
                         if (node.Name == "appSettings")
                         {
-                            AddNode = node;
+                            AppSettingsNode = node;
                         }
                     }
                     // 如果有找到appSettings node
-                    if (AddNode != null)
+                    if (AppSettingsNode != null)
                     {
                         // 取得add底下各個屬性
                         System.Xml.XmlNode xDicFilePath = null;
-                        foreach (System.Xml.XmlNode Node in AddNode.ChildNodes)
+                        foreach (System.Xml.XmlNode Node in AppSettingsNode.ChildNodes)
                         {
                             // Non-element children such as comments have null Attributes, so the
                             // null checks must come before the key comparison.
